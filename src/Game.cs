@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Plain data holder for one game entry; every field is kept as text.
 /// </summary>
-public class Game  {
+public class Game : MonoBehaviour {
 
 	public string ID{ get; set;}
 	public string Type { get; set;}

@@ -42,8 +42,7 @@ public class GetData : MonoBehaviour {
 			ob.transform.SetParent(GameObject.Find("Contain").transform);
 			PopupItem item = ob.GetComponent<PopupItem>();
 			item.ID = node.SelectSingleNode("id").InnerText;
-			// Name is filled from the id node.
-			item.Name = node.SelectSingleNode("id").InnerText;
+			item.Name = node.SelectSingleNode("name").InnerText;
 			item.Icon = node.SelectSingleNode("icon").InnerText;
 			item.Link = node.SelectSingleNode("link").InnerText;
 			item.Description = node.SelectSingleNode("description").InnerText;

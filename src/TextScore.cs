@@ -18,7 +18,7 @@ public class TextScore : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		_color.a = 255;
+		_color.a = 1;
 		_check = false;
 	}
 	

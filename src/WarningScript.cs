@@ -18,10 +18,9 @@ public class WarningScript : MonoBehaviour {
 
     public void Show(string content)
     {
+        gameObject.SetActive(true);
         GetComponent<Animator>().SetTrigger(0);
         View.text = content;
-        // The trigger is fired before the object is activated.
-        gameObject.SetActive(true);
     }
 
     public void Hide()
