@@ -3,7 +3,7 @@
 public static class AdMobAndroid
 {
     public static string Loaded;
-    public static readonly List<string> Requested = new List<string>(), Shown = new List<string>();
+    public static readonly List<string> Requested = new(), Shown = new();
     public static bool BannerHidden;
 
     public static void requestInterstital(string unitId) { Requested.Add(unitId); Loaded = unitId; }

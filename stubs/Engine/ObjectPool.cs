@@ -5,7 +5,7 @@ namespace sObjectPool
 {
     public static class ObjectPool
     {
-        public static readonly List<GameObject> Pooled = new List<GameObject>();
+        public static readonly List<GameObject> Pooled = new();
 
         public static void Recycle(this Component obj)
         {
