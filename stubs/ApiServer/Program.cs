@@ -19,7 +19,7 @@ public static class ListServer
             while (listener.IsListening)
             {
                 try { Serve(listener.GetContext(), root); }
-                catch (Exception) when (!listener.IsListening) { }
+                catch (Exception) { }
             }
         }) { IsBackground = true }.Start();
         return listener;
