@@ -17,6 +17,8 @@ public class LevelTests
     {
         Host.Load<GameController>("Level");
         Assert.Equal(45, ReadTiledMap.LevelConfigs.Count);
+        var first = ReadTiledMap.LevelConfigs[0];
+        Assert.Equal(("0,0,2,3,2", "0,1,2", 240), (string.Join(",", first.Gifts), string.Join(",", first.Monsters), first.Time));
         Assert.Equal((7, 9), (game.Blocks.GetLength(0), game.Blocks.GetLength(1)));
         var wall = game.Blocks[2, 4];
         Assert.Equal((2, 2, 4, new Vector2(256, -128)), (wall.Id, wall.Row, wall.Coll, (Vector2)wall.transform.position));
