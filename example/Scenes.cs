@@ -87,7 +87,7 @@ public static class Scenes
         OnCell("Exit", "Finish", 5, 7);
         var warning = Add<WarningScript>("Warning");
         warning.View = warning.gameObject.AddComponent<Text>();
-        warning.gameObject.AddComponent<Animator>();
+        warning.gameObject.AddComponent<Animator>().Parameters.Add("Show");
         var score = Add<TextMesh>("ScoreText", New("Score").transform);
         score.gameObject.AddComponent<TextScore>();
     }

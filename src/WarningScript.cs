@@ -19,7 +19,7 @@ public class WarningScript : MonoBehaviour {
     public void Show(string content)
     {
         gameObject.SetActive(true);
-        GetComponent<Animator>().SetTrigger(0);
+        GetComponent<Animator>().SetTrigger("Show");
         View.text = content;
     }
 

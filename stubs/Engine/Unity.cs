@@ -163,8 +163,10 @@ public class Animator : Behaviour
 {
     public string State;
     public int Triggers;
+    /// <summary>The trigger parameters of its controller; as in Unity, a trigger that names none of them is dropped.</summary>
+    public readonly List<string> Parameters = new();
     public void Play(string stateName) => State = stateName;
-    public void SetTrigger(int id) { if (gameObject.activeInHierarchy) Triggers++; }
+    public void SetTrigger(string name) { if (gameObject.activeInHierarchy && Parameters.Contains(name)) Triggers++; }
 }
 
 /// <summary>Records what it plays; nothing sounds.</summary>
