@@ -6,7 +6,7 @@ public class ShowFullAds : MonoBehaviour
     /// <summary>
     /// Makes sure the ad request goes out at most once until ShowFull resets the flag.
     /// </summary>
-    private bool ischeck = false;
+    private bool _requestChecked = false;
 
     public void ShowFull()
     {
@@ -15,13 +15,13 @@ public class ShowFullAds : MonoBehaviour
         {
             AdMobAndroid.displayInterstital();
         }
-        ischeck = false;
+        _requestChecked = false;
     }
 
     void Update()
     {
         int isCheck = PlayerPrefs.GetInt("isCheck", 0);
-        if (isCheck == 1 && !ischeck)
+        if (isCheck == 1 && !_requestChecked)
         {
             // Without a stored ad unit id nothing is requested, but the flag is still set so the
             // check doesn't run each frame.
@@ -29,7 +29,7 @@ public class ShowFullAds : MonoBehaviour
                 PlayerPrefs.GetString("admob_popup") == string.Empty)
             {
                 print("Không hiên thị quảng cáo popup");
-                ischeck = true;
+                _requestChecked = true;
             }
             else
             {
@@ -37,7 +37,7 @@ public class ShowFullAds : MonoBehaviour
                 {
                     AdMobAndroid.requestInterstital(PlayerPrefs.GetString("admob_popup"));
                 }
-                ischeck = true;
+                _requestChecked = true;
             }
         }
     }
