@@ -48,7 +48,7 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// One block per cell, placed where PlayerScript.CallRowColl reads the same row and column back.
+    /// One block per cell, placed where PlayerScript.CalcRowColl reads the same row and column back.
     /// </summary>
     public void InitMap(int height, int width, int[,] datas)
     {

@@ -111,7 +111,7 @@ public class PlayerScript : CellInfor
         Trans.position = Vector2.MoveTowards(Trans.position, NextBlock.transform.position, (GameController.Instance.Speed + GameController.Instance.NumSpeed / 3f) * Time.deltaTime);
         // Row and Coll must be recomputed after the step so the next neighbour lookup uses the new
         // cell.
-        CallRowColl();
+        CalcRowColl();
         pos = transform.position;
         pos.z = pos.y;
         transform.position = pos;
@@ -163,7 +163,7 @@ public class PlayerScript : CellInfor
             }
         }
         Trans.position = Vector2.MoveTowards(Trans.position, NextBlock.transform.position, (GameController.Instance.Speed + GameController.Instance.NumSpeed / 3f) * Time.deltaTime);
-        CallRowColl();
+        CalcRowColl();
         pos = transform.position;
         pos.z = pos.y;
         transform.position = pos;
@@ -304,7 +304,7 @@ public class PlayerScript : CellInfor
         NextBlock = GameController.Instance.Blocks[Row, Coll];
     }
 
-    private void CallRowColl()
+    private void CalcRowColl()
     {
         // World y grows downward in rows, hence the minus sign; with BlockSize 64, y = -130 gives
         // row 2.
