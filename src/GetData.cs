@@ -24,19 +24,19 @@ public class GetData : MonoBehaviour {
 			yield break;
 		}
 
-		XmlDocument _doc = new XmlDocument();
+		XmlDocument doc = new XmlDocument();
 		// No resolver, so the downloaded XML can't fetch external entities.
-		_doc.XmlResolver = null;
-		_doc.LoadXml (www.text);
+		doc.XmlResolver = null;
+		doc.LoadXml (www.text);
 		
 		// Each of these nodes must be present, or reading InnerText throws and the list stops
 		// loading.
-		string status = _doc.DocumentElement.SelectSingleNode("status").InnerText;
+		string status = doc.DocumentElement.SelectSingleNode("status").InnerText;
 		PlayerPrefs.SetString ("status",status);
-		string message = _doc.DocumentElement.SelectSingleNode("message").InnerText;
+		string message = doc.DocumentElement.SelectSingleNode("message").InnerText;
 		PlayerPrefs.SetString ("message", message);
-		XmlNodeList datanode = _doc.DocumentElement.SelectSingleNode("data").ChildNodes;
-		foreach(XmlNode node in datanode){
+		XmlNodeList dataNodes = doc.DocumentElement.SelectSingleNode("data").ChildNodes;
+		foreach(XmlNode node in dataNodes){
 			GameObject ob = (GameObject)Instantiate(Resources.Load<GameObject>("PopupItem"));
 			// A scene object named Contain must exist to hold the items.
 			ob.transform.SetParent(GameObject.Find("Contain").transform);

@@ -23,8 +23,8 @@ public class ReadTiledMap : MonoBehaviour
         }
         level++;
         map++;
-        string tilecontent = (Resources.Load("Levels/Map" + map + "Level" + level) as TextAsset).text;
-        var tileJson = JSON.Parse(tilecontent);
+        string tileContent = (Resources.Load("Levels/Map" + map + "Level" + level) as TextAsset).text;
+        var tileJson = JSON.Parse(tileContent);
 
         int height = tileJson["height"].AsInt;
         int width = tileJson["width"].AsInt;
@@ -33,7 +33,7 @@ public class ReadTiledMap : MonoBehaviour
         {
             if (layers[i]["name"].Value == "Background")
             {
-                var Jdata = layers[i]["data"].AsArray;
+                var data = layers[i]["data"].AsArray;
                 int[,] datas = new int[height, width];
                 for (int x = 0; x < height; x++)
                 {
@@ -41,7 +41,7 @@ public class ReadTiledMap : MonoBehaviour
                     {
                         // Tile data is row-major: cell (x, y) sits at x * width + y, e.g. width 15
                         // puts (2, 3) at 33.
-                        datas[x, y] = Convert.ToInt32((string)Jdata[x * width + y]);
+                        datas[x, y] = Convert.ToInt32((string)data[x * width + y]);
                     }
                 }
                 GameController.Instance.InitMap(height, width, datas);
@@ -107,12 +107,12 @@ public class ReadTiledMap : MonoBehaviour
         string[] levels = _config.Split(';');
         foreach (string level in levels)
         {
-            string[] sd = level.Split('-');
+            string[] parts = level.Split('-');
             LevelConfig lv = new LevelConfig();
-            lv.Gifts.AddRange(sd[0].Split(','));
-            lv.Monsters.AddRange(sd[1].Split(','));
+            lv.Gifts.AddRange(parts[0].Split(','));
+            lv.Monsters.AddRange(parts[1].Split(','));
             // Time is read as an integer; every entry sets it to 240.
-            lv.Time = Convert.ToInt32(sd[2]);
+            lv.Time = Convert.ToInt32(parts[2]);
             LevelConfigs.Add(lv);
         }
     }
