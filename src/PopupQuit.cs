@@ -22,7 +22,7 @@ public class PopupQuit : MonoBehaviour {
 		Application.Quit ();
 	}
 
-		public void NoClick()
+	public void NoClick()
 	{
 
 		Popup.SetActive (false);
